@@ -1,0 +1,42 @@
+/*
+ * Controls the map page in a WebBrowser by calling script functions named L.yamrStrClear,
+ * L.yamrStrAdd and L.yamrStrFin in the browser's current document.
+ */
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+
+namespace GPSPlayer
+{
+    public class GMapAPI
+    {
+        private WebBrowser webBrowser;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public GMapAPI(WebBrowser web)
+        {
+            webBrowser = web;
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void clearPoints()
+        {
+            webBrowser.Document.InvokeScript(L.yamrStrClear);
+        }
+
+        /// <summary>
+        /// Calls the clear function first, then sends each point as latitude and longitude in list
+        /// order. The finishing function is called once, after the last point.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addPline(List<GPoint> lst)
+        {
+            webBrowser.Document.InvokeScript(L.yamrStrClear);
+            foreach (GPoint p in lst)
+            {
+                webBrowser.Document.InvokeScript(L.yamrStrAdd, new object[] { p.latitude, p.longitude });
+            }
+            webBrowser.Document.InvokeScript(L.yamrStrFin);
+        }
+    }
+}

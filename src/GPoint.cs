@@ -1,0 +1,17 @@
+/*
+ * Holds a latitude and longitude pair kept as strings.
+ */
+namespace GPSPlayer
+{
+    public class GPoint
+    {
+        public string latitude;
+        public string longitude;
+
+        public GPoint(string lat, string log)
+        {
+            latitude = lat;
+            longitude = log;
+        }
+    }
+}
