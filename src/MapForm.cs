@@ -90,10 +90,11 @@ namespace GPSPlayer
         public static bool IsChinese()
         {
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
-            // After walking to the neutral ancestor, the name is compared with zh-CN exactly.
+            // After walking to the neutral ancestor, the name is compared with zh-CHS, the
+            // neutral parent of zh-CN.
             while (!culture.IsNeutralCulture)
                 culture = culture.Parent;
-            return (culture.Name == "zh-CN");
+            return (culture.Name == "zh-CHS");
         }
 
     }

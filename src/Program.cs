@@ -38,6 +38,12 @@ namespace GPSPlayer
         [DllImport("user32.dll", EntryPoint = "ShowWindow", CharSet = CharSet.Auto)]
         public static extern int ShowWindow(IntPtr hwnd, int nCmdShow);
 
+        [STAThread]
+        static void Main()
+        {
+            DoRun(new Dictionary<string, object>());
+        }
+
         //执行
         [MethodImplAttribute(MethodImplOptions.NoInlining)]
         public static void DoRun(Dictionary<string, object> dic)
