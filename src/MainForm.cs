@@ -1688,7 +1688,7 @@ namespace GPSPlayer
                 return;
             }
 
-            string fileName = picpath + @"\" + DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".jpg";
+            string fileName = Path.Combine(picpath, DateTime.Now.ToString("yyyy-MM-dd-HH-mm-ss") + ".jpg");
             TakeSnapshot(fileName);
         }
 

@@ -37,11 +37,12 @@ namespace GPSPlayer
             }
 
             PrivateFontCollection pfc = new PrivateFontCollection();
-            // The font comes from a file beside the executable rather than from installed fonts,
-            // and 10.5 * 1.5 gives a 15.75 point size.
+            // The font family comes from a file beside the executable, and 10.5 * 1.5 gives a
+            // 15.75 point size. The font is made by the family's name, since Mono cannot measure a
+            // font made from a private family.
             pfc.AddFontFile(Path.GetFullPath(Application.StartupPath + "/consola.ttf"));
             FontFamily ff = pfc.Families[0];
-            Font myFont = new System.Drawing.Font(ff, 10.5f * 1.5f, System.Drawing.FontStyle.Regular);
+            Font myFont = new System.Drawing.Font(ff.Name, 10.5f * 1.5f, System.Drawing.FontStyle.Regular);
             comboBoxLanguage.Font = myFont;
 
             CultureInfo culture = Thread.CurrentThread.CurrentUICulture;
