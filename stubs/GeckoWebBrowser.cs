@@ -12,16 +12,13 @@ using System.Windows.Forms;
 
 namespace Gecko
 {
+    /// <summary>
+    /// There is no engine to start.
+    /// </summary>
     public static class Xpcom
     {
-        public static string BinDirectory { get; private set; }
-
-        public static bool IsInitialized { get; private set; }
-
         public static void Initialize(string binDirectory)
         {
-            BinDirectory = binDirectory;
-            IsInitialized = true;
         }
     }
 
