@@ -76,6 +76,16 @@ static int parse_decimal(const char *s, double *out)
     return 1;
 }
 
+/* Whether s starts with six digits. */
+static int six_digits(const char *s)
+{
+    int i;
+    for (i = 0; i < 6; i++)
+        if (!is_digit(s[i]))
+            return 0;
+    return 1;
+}
+
 /* Two digits at s as a number. */
 static int two_digits(const char *s)
 {
@@ -139,10 +149,7 @@ static int parse_rmc(char *sentence, ES_GR_GPSInfo *info)
     memset(info, 0, sizeof(*info));
 
     p = fields[1];
-    if (strlen(p) < 6 || !is_digit(p[0]) || !is_digit(p[1]) || !is_digit(p[2]) || !is_digit(p[3])
-            || !is_digit(p[4]) || !is_digit(p[5]))
-        return 0;
-    if (p[6] != '\0' && p[6] != '.')
+    if (!six_digits(p) || (p[6] != '\0' && p[6] != '.'))
         return 0;
     info->hour = two_digits(p);
     info->minute = two_digits(p + 2);
@@ -170,8 +177,7 @@ static int parse_rmc(char *sentence, ES_GR_GPSInfo *info)
     info->speed = speed * 1.852;
 
     p = fields[9];
-    if (strlen(p) != 6 || !is_digit(p[0]) || !is_digit(p[1]) || !is_digit(p[2]) || !is_digit(p[3])
-            || !is_digit(p[4]) || !is_digit(p[5]))
+    if (!six_digits(p) || p[6] != '\0')
         return 0;
     info->day = two_digits(p);
     info->month = two_digits(p + 2);

@@ -99,22 +99,14 @@ namespace Gecko
                 }
                 return;
             }
-            page = url;
-            lastScript = "";
-            plineCount = 0;
-            Invalidate();
-            StartLoad();
+            StartLoad(url);
         }
 
         public void LoadHtml(string html)
         {
             Match m = Title.Match(html ?? "");
             string title = m.Success ? m.Groups[1].Value.Trim() : "";
-            page = title.Length > 0 ? title : "(html)";
-            lastScript = "";
-            plineCount = 0;
-            Invalidate();
-            StartLoad();
+            StartLoad(title.Length > 0 ? title : "(html)");
         }
 
         protected override void OnPaint(PaintEventArgs e)
@@ -136,8 +128,15 @@ namespace Gecko
             base.Dispose(disposing);
         }
 
-        private void StartLoad()
+        /// <summary>
+        /// Shows the new page with no script calls yet, and raises its load a moment later.
+        /// </summary>
+        private void StartLoad(string newPage)
         {
+            page = newPage;
+            lastScript = "";
+            plineCount = 0;
+            Invalidate();
             loadTimer.Stop();
             loadTimer.Start();
         }

@@ -32,7 +32,7 @@ namespace GPSPlayer.Tests
             {
                 string video = app.Video("trip.mp4");
                 string dat = Path.ChangeExtension(video, ".dat");
-                string g = gSensor ? string.Concat(Enumerable.Repeat("010000501600", 16)) : "";
+                string g = gSensor ? TestApp.GSensor : "";
                 File.WriteAllText(dat, TestApp.Record("N10000000", "E010000000", T0) + "\x03"
                     + TestApp.Record(lat, lon, T0.AddSeconds(10), g) + end);
                 Ui.Run(() =>

@@ -21,8 +21,6 @@ namespace GPSPlayer.Tests
     public class JobTests
     {
         private static readonly DateTime T0 = new DateTime(2024, 1, 2, 12, 0, 0);
-        // 16 G-sensor triples x=0100 y=0050 z=1600, summed /1600: 1.00, 0.50 and 16.00 g.
-        private static readonly string GSensor = string.Concat(Enumerable.Repeat("010000501600", 16));
 
         [Fact]
         public void Job01_Start_SavedLanguageIsUsedForTheMainWindow()
@@ -161,9 +159,9 @@ namespace GPSPlayer.Tests
             using (TestApp app = new TestApp())
             {
                 app.Trip("trip.mp4",
-                    TestApp.Record("N37150000", "W122300000", T0, GSensor),
-                    TestApp.Record("N37300000", "W122300000", T0.AddSeconds(10), GSensor),
-                    TestApp.Record("N37450000", "W122300000", T0.AddSeconds(20), GSensor));
+                    TestApp.Record("N37150000", "W122300000", T0, TestApp.GSensor),
+                    TestApp.Record("N37300000", "W122300000", T0.AddSeconds(10), TestApp.GSensor),
+                    TestApp.Record("N37450000", "W122300000", T0.AddSeconds(20), TestApp.GSensor));
                 Ui.Run(() =>
                 {
                     Ui.Call(app.Main, "LoadVideo", 0);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using System.Threading;
@@ -14,6 +15,12 @@ namespace GPSPlayer.Tests
     /// </summary>
     internal sealed class TestApp : IDisposable
     {
+        /// <summary>
+        /// The G-sensor text of a .dat record: 16 triples x=0100 y=0050 z=1600, summed /1600:
+        /// 1.00, 0.50 and 16.00 g.
+        /// </summary>
+        public static readonly string GSensor = string.Concat(Enumerable.Repeat("010000501600", 16));
+
         public readonly string Dir;
         public readonly string ConfigXml;
         public MainForm Main;
