@@ -153,7 +153,8 @@ namespace GPSPlayer {
 	/// <summary>
 	/// Tests every segment with distancePointLine in raw longitude–latitude units and keeps the
 	/// closest. The result's time is interpolated along the winning segment. res is reused on each
-	/// pass, and it is copied into point only when a segment beats the best so far.
+	/// pass, and it is copied into point only when a segment beats the best so far. A track of one
+	/// point has no segment, so that point is taken as a segment from itself to itself.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
         public bool getPoint(double lat, double lon, GPSPoint point)
@@ -169,6 +170,10 @@ namespace GPSPlayer {
             // it.
             double num = 1.7976931348623157E+308;
             GPSPoint res = new GPSPoint();
+            if (this.pointArray.Count == 1)
+            {
+                distancePointLine(p, (GPSPoint) this.pointArray[0], (GPSPoint) this.pointArray[0], point);
+            }
             for (int i = 1; i < this.pointArray.Count; i++)
             {
                 double num3 = distancePointLine(p, (GPSPoint) this.pointArray[i - 1], (GPSPoint) this.pointArray[i], res);
@@ -223,8 +228,9 @@ namespace GPSPlayer {
                 GPSPoint point5 = (GPSPoint) this.pointArray[0];
                 GPSPoint point6 = (GPSPoint) this.pointArray[this.pointArray.Count - 1];
                 // Divides total distance times 3600 by the time between the first and last point.
-                // For example, 5 over times 0 and 1800 gives 5·3600/1800 = 10.
-                this.avgSpeed = (this.totalDist * 3600.0) / (point6.time - point5.time);
+                // For example, 5 over times 0 and 1800 gives 5·3600/1800 = 10. Without such a
+                // time span, as with a single point, the average is zero.
+                this.avgSpeed = (point6.time > point5.time) ? (this.totalDist * 3600.0) / (point6.time - point5.time) : 0.0;
             }
         }
 
@@ -254,14 +260,16 @@ namespace GPSPlayer {
 
 	/// <summary>
 	/// Returns the distance from p to segment AB in plain longitude–latitude coordinates. It writes
-	/// the closest point into res, with the time interpolated. When A equals B, res is left
-	/// unchanged.
+	/// the closest point into res, with the time interpolated. When A equals B, res is A.
 	/// </summary>
 	[MethodImpl(MethodImplOptions.NoInlining)]
         public static double distancePointLine(GPSPoint p, GPSPoint A, GPSPoint B, GPSPoint res)
         {
             if (A.equals(B))
             {
+                res.lon = A.lon;
+                res.lat = A.lat;
+                res.time = A.time;
                 return p.distance(A);
             }
             // num is the projection parameter t = (p−A)·(B−A)/|B−A|². When t ≤ 0 the result clamps

@@ -203,6 +203,8 @@ namespace GPSPlayer
 
         private void GSensorForm_FormClosing(object sender, FormClosingEventArgs e)
         {
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             FormsControler.Instance.isGSensorFormShow = false;
             FormsControler.Instance.ShowForm();
@@ -215,19 +217,23 @@ namespace GPSPlayer
             {
                 fontSize = 1;
             }
+            Font[] oldFonts = { this.labelX.Font, this.labelY.Font, this.labelZ.Font };
             this.labelX.Font = new Font("Consolas", fontSize, FontStyle.Regular);
             this.labelY.Font = new Font("Consolas", fontSize, FontStyle.Regular);
             this.labelZ.Font = new Font("Consolas", fontSize, FontStyle.Regular);
+            foreach (Font oldFont in oldFonts)
+                if (oldFont != this.labelX.Font && oldFont != this.labelY.Font && oldFont != this.labelZ.Font)
+                    oldFont.Dispose();
             SetValue(this.gx, this.gy, this.gz);
         }
 
         private int GetFontSize(int width, int height, string str)
         {
             int size = 1;
-            Graphics g = this.CreateGraphics();
+            using Graphics g = this.CreateGraphics();
             while (true)
             {
-                Font font = new Font("Consolas", size);
+                using Font font = new Font("Consolas", size);
                 Size strSize = TextRenderer.MeasureText(g, str, font, new Size(0, 0), TextFormatFlags.LeftAndRightPadding);
                 if (strSize.Width > width || strSize.Height > height)
                 {
@@ -301,6 +307,8 @@ namespace GPSPlayer
             double ballY = this.panelBall.Height / 1000.0 * y;
             this.pictureBoxBall.Location = new Point((int)ballX - (int)(ballSize / 2), (int)ballY - (int)(ballSize / 2));
 
+            // Each resource read makes a new bitmap, so the one it replaces is released.
+            Image oldBall = this.pictureBoxBall.Image;
 
             if (ballSize <= 24)
             {
@@ -326,6 +334,7 @@ namespace GPSPlayer
             {
                 this.pictureBoxBall.Image = Properties.Resources.ball_112;
             }
+            oldBall.Dispose();
         }
     }
 }

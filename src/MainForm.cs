@@ -1069,8 +1069,8 @@ namespace GPSPlayer
         /// </summary>
         private void ClearGPSText()
         {
-            labelLat.Text = "¨°000.000000'E";
-            labelLon.Text = "¨°000.000000'N";
+            labelLat.Text = "¨°000.000000'N";
+            labelLon.Text = "¨°000.000000'E";
             labelSpeed.Text = "000";
             labelTotalDist.Text = "0000";
             labelCurrentDist.Text = "0000";
@@ -1101,9 +1101,9 @@ namespace GPSPlayer
 
         private void tableLayoutPanelBottom2_CellPaint(object sender, TableLayoutCellPaintEventArgs e)
         {
-            Pen p1 = new Pen(Color.Black);
+            using Pen p1 = new Pen(Color.Black);
             e.Graphics.DrawRectangle(p1, e.CellBounds.X, e.CellBounds.Y,
-                e.CellBounds.X + e.CellBounds.Width, e.CellBounds.Y + e.CellBounds.Height);
+                e.CellBounds.Width, e.CellBounds.Height);
         }
 
         #endregion
@@ -1166,7 +1166,7 @@ namespace GPSPlayer
             e.DrawBackground();
             e.DrawFocusRectangle();
             MovieInfo info = (MovieInfo)movieList[e.Index];
-            Font f1 = new Font("Arial", 14.25f, FontStyle.Regular);
+            using Font f1 = new Font("Arial", 14.25f, FontStyle.Regular);
             string str = Path.GetFileName(info.filename);
             Size fontsize = GetStringSize(f1, str);
             if (fontsize.Width + 10 > listBoxVideos.HorizontalExtent)
@@ -1176,7 +1176,8 @@ namespace GPSPlayer
             e.Graphics.DrawString(str, f1, Brushes.White, e.Bounds.X + 3, e.Bounds.Y);
             if (info.date.ToBinary() != 0)
             {
-                e.Graphics.DrawString(info.date.ToString(), new Font("Arial", 10.00f, FontStyle.Regular), Brushes.White, e.Bounds.X + 3, e.Bounds.Y + 22);
+                using Font f2 = new Font("Arial", 10.00f, FontStyle.Regular);
+                e.Graphics.DrawString(info.date.ToString(), f2, Brushes.White, e.Bounds.X + 3, e.Bounds.Y + 22);
             }
         }
 
@@ -1213,9 +1214,13 @@ namespace GPSPlayer
 
                 doc1.Save(filepath);
             }
-            catch (Exception ex)
+            catch (XmlException ex)
             {
                 File.Delete(filepath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Resource1.Hint, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
         }
 
@@ -1621,7 +1626,7 @@ namespace GPSPlayer
         private Size GetStringSize(Font f, String str)
         {
             //宽度处理
-            Graphics g = this.CreateGraphics();
+            using Graphics g = this.CreateGraphics();
             Size fontsize = System.Windows.Forms.TextRenderer.MeasureText(g, str, f,
                                      new Size(0, 0), TextFormatFlags.LeftAndRightPadding);
             return fontsize;
@@ -1634,21 +1639,21 @@ namespace GPSPlayer
         /// <param name="width">最大宽度</param>
         /// <param name="height">最大高度</param>
         /// <param name="str">文本字符串</param>
-        /// <returns>适合的字体大小</returns>
+        /// <returns>适合的字体大小; 1 when not even size 1 fits, as a font needs a size above 0</returns>
         private int GetFontSize(int width, int height, String str)
         {
             //高度处理
             //字体太大，矩形太扁
             int fontsize = 1;
-            Graphics g = this.CreateGraphics();
+            using Graphics g = this.CreateGraphics();
             while (true)
             {
-                Font f = new Font("Arial", fontsize, FontStyle.Regular);
+                using Font f = new Font("Arial", fontsize, FontStyle.Regular);
                 Size s = System.Windows.Forms.TextRenderer.MeasureText(g, str, f,
                                          new Size(0, 0), TextFormatFlags.LeftAndRightPadding);
                 if (s.Width > width || s.Height > height)
                 {
-                    return fontsize - 1;
+                    return Math.Max(fontsize - 1, 1);
                 }
                 else
                 {
@@ -2031,19 +2036,25 @@ namespace GPSPlayer
                     MovieInfo info = (MovieInfo)movieList[i];
                     path = info.filename;
                     XmlNode item = FindVideoNode(doc1, path);
-                    item.ParentNode.RemoveChild(item);
+                    if (item != null)
+                        item.ParentNode.RemoveChild(item);
                 }
                 doc1.Save(filepath);
             }
-            catch (Exception ex)
+            catch (XmlException ex)
             {
                 File.Delete(filepath);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Resource1.Hint, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             movieList.reflesh(ref curSelVideoIndex);
             if (curRemove)
             {
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
                 axWindowsMediaPlayer1.URL = "";
+                track = null;
                 ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
                 curSelVideoIndex -= curCount;

@@ -81,7 +81,9 @@ namespace GPSPlayer
         private void MapForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // Cancelling keeps this form object alive instead of disposing it when the user closes
-            // the window.
+            // the window; a close for any other reason, such as the program's exit, goes ahead.
+            if (e.CloseReason != CloseReason.UserClosing)
+                return;
             e.Cancel = true;
             FormsControler.Instance.isMapFormShow = false;
             FormsControler.Instance.ShowForm();

@@ -70,6 +70,7 @@ namespace GPSPlayer
             {
                 textBoxPic.Text = dlgFolder.SelectedPath;
             }
+            dlgFolder.Dispose();
         }
 
         private void buttonOK_MouseDown(object sender, MouseEventArgs e)

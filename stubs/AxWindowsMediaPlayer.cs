@@ -423,7 +423,6 @@ namespace AxWMPLib
                 ControlStyles.OptimizedDoubleBuffer | ControlStyles.ResizeRedraw, true);
             BackColor = Color.Black;
             ForeColor = Color.White;
-            media = new WMPMedia(this, 0, 0, 0);
             uiMode = "full";
             refreshTimer.Interval = 250;
             refreshTimer.Tick += new EventHandler(refreshTimer_Tick);
@@ -445,7 +444,8 @@ namespace AxWMPLib
                 }
                 else
                 {
-                    media = new WMPMedia(this, 0, 0, 0);
+                    // As with the control, no media is loaded and currentMedia is null.
+                    media = null;
                     controls.Load(false, 0);
                 }
             }
@@ -490,7 +490,7 @@ namespace AxWMPLib
             double position = controls.currentPosition;
             string text = string.Format("{0}\n{1} / {2}\n{3}",
                 url.Length > 0 ? Path.GetFileName(url) : "(no media)",
-                Clock(position), Clock(media.duration), state);
+                Clock(position), Clock(media == null ? 0 : media.duration), state);
             using (Brush brush = new SolidBrush(ForeColor))
             {
                 e.Graphics.DrawString(text, Font, brush, 8, 8);

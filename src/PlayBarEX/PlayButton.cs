@@ -32,12 +32,12 @@ namespace PlayBarEX
             //SmoothingMode.HighQuality ，参与呈现的线条的平滑（消除锯齿）
             Graphics gfx = e.Graphics;
             gfx.SmoothingMode = SmoothingMode.HighQuality;
-            gfx.FillEllipse(new SolidBrush(Color.White), this.Width / 2 - 4, this.Height / 2 - 4, 8, 8);
-            gfx.FillEllipse(new SolidBrush(Color.Gray), this.Width / 2 - 2, this.Height / 2 - 2, 4, 4);
+            gfx.FillEllipse(Brushes.White, this.Width / 2 - 4, this.Height / 2 - 4, 8, 8);
+            gfx.FillEllipse(Brushes.Gray, this.Width / 2 - 2, this.Height / 2 - 2, 4, 4);
 
-            GraphicsPath path = new GraphicsPath();
+            using GraphicsPath path = new GraphicsPath();
             path.AddEllipse(this.Width / 2 - EllipseSize / 2, this.Height / 2 - EllipseSize / 2, EllipseSize, EllipseSize);
-            PathGradientBrush pgBrush = new PathGradientBrush(path);
+            using PathGradientBrush pgBrush = new PathGradientBrush(path);
             pgBrush.SetSigmaBellShape(1f);
             pgBrush.CenterColor = Color.FromArgb(StartColorA, 255, 255, 255);
             pgBrush.SurroundColors = new Color[1] { Color.FromArgb(0, 255, 255, 255) };

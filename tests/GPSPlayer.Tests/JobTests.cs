@@ -30,6 +30,7 @@ namespace GPSPlayer.Tests
                 string culture = null;
                 string fileMenu = null;
                 bool partsShown = false;
+                Exception shrinkError = null;
                 Ui.Run(() =>
                 {
                     SettingConfig.instance.Language = "en";
@@ -43,11 +44,18 @@ namespace GPSPlayer.Tests
                         fileMenu = Ui.Get<ToolStripMenuItem>(form, "fileToolStripMenuItem").Text;
                         partsShown = new[] { "listBoxVideos", "axWindowsMediaPlayer1", "buttonPlay", "labelLat" }
                             .All(name => Ui.Get<Control>(form, name).Visible);
+                        // As when the window is minimized, the read-out has no room for any text.
+                        TableLayoutPanel readOut = Ui.Get<TableLayoutPanel>(form, "tableLayoutPanelBottom2");
+                        readOut.Dock = DockStyle.None;
+                        readOut.Size = new Size(2, 2);
+                        readOut.PerformLayout();
+                        shrinkError = Record.Exception(() => Ui.Call(form, "MainForm_SizeChanged", form, EventArgs.Empty));
                     }
                 });
                 Assert.Equal("en", culture);
                 Assert.Equal("File", fileMenu);
                 Assert.True(partsShown);
+                Assert.Null(shrinkError);
             }
         }
 
@@ -149,6 +157,13 @@ namespace GPSPlayer.Tests
                     AxWindowsMediaPlayer player = app.Get<AxWindowsMediaPlayer>("axWindowsMediaPlayer1");
                     Assert.Equal(c, player.URL);
                     Assert.Equal(WMPPlayState.wmppsPlaying, player.playState);
+
+                    // The last one, playing, leaves no media, and the map timer goes on ticking.
+                    list.SetSelected(0, true);
+                    Ui.Call(app.Main, "tableLayoutPanelRemove_MouseUp", list, Click());
+                    Ui.Call(app.Main, "timerMap_Tick", app.Main, EventArgs.Empty);
+                    Assert.Empty(Titles(app));
+                    Assert.Equal("", player.URL);
                 });
             }
         }
@@ -368,8 +383,11 @@ namespace GPSPlayer.Tests
                     Assert.True(gSensor.Visible);
                     Assert.True(menu.Checked);
 
+                    Image ball = Ui.Get<PictureBox>(gSensor, "pictureBoxBall").Image;
                     gSensor.SetValue(123, -45, 1500);
                     Assert.Equal(new[] { "X:   1.23", "Y:  -0.45", "Z:  15.00" }, GSensorTexts(app));
+                    // The ball image that a value replaces is released.
+                    Assert.Throws<ArgumentException>(() => ball.Width);
 
                     gSensor.Close();
                     Assert.False(gSensor.Visible);

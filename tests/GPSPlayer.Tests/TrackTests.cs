@@ -101,13 +101,17 @@ namespace GPSPlayer.Tests
         }
 
         [Fact]
-        public void DistancePointLine_SegmentOfOnePointLeavesTheResultAlone()
+        public void GetPointAtLocation_NearestToARepeatedPointSnapsToIt()
         {
-            GPSPoint a = new GPSPoint(1, 1, 0, 0, 0, 0, 0);
-            GPSPoint res = new GPSPoint(7, 7, 7, 0, 0, 0, 0);
+            // (1,1) twice, then (1,3); the location lies beyond the repeated point.
+            GPSTrack track = new GPSTrack();
+            track.addPoint(1, 1, 0, 0, 0, 0, 0);
+            track.addPoint(1, 1, 10, 0, 0, 0, 0);
+            track.addPoint(1, 3, 20, 0, 0, 0, 0);
+            GPSPoint point = new GPSPoint();
 
-            Assert.Equal(5, GPSTrack.distancePointLine(new GPSPoint(4, 5, 0, 0, 0, 0, 0), a, new GPSPoint(1, 1, 9, 0, 0, 0, 0), res), 9);
-            Assert.Equal(new double[] { 7, 7, 7 }, new[] { res.lat, res.lon, res.time });
+            Assert.True(track.getPoint(1, -2, point));
+            Assert.Equal(new double[] { 1, 1, 0 }, new[] { point.lat, point.lon, point.time });
         }
 
         [Fact]
