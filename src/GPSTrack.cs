@@ -99,22 +99,22 @@ namespace GPSPlayer {
             // lastSegIndex ≤ Count−2. It tries the cached segment, then the next one.
             if ((0 < this.lastSegIndex) && (this.lastSegIndex < (this.pointArray.Count - 1)))
             {
-                GPSPoint point2 = (GPSPoint) this.pointArray[this.lastSegIndex - 1];
-                GPSPoint point3 = (GPSPoint) this.pointArray[this.lastSegIndex];
-                GPSPoint point4 = (GPSPoint) this.pointArray[this.lastSegIndex + 1];
-                if ((point3.time >= time) && (point2.time < time))
+                GPSPoint segStart = (GPSPoint) this.pointArray[this.lastSegIndex - 1];
+                GPSPoint segEnd = (GPSPoint) this.pointArray[this.lastSegIndex];
+                GPSPoint nextEnd = (GPSPoint) this.pointArray[this.lastSegIndex + 1];
+                if ((segEnd.time >= time) && (segStart.time < time))
                 {
-                    point.lon = point2.lon + (((point3.lon - point2.lon) * (time - point2.time)) / (point3.time - point2.time));
-                    point.lat = point2.lat + (((point3.lat - point2.lat) * (time - point2.time)) / (point3.time - point2.time));
+                    point.lon = segStart.lon + (((segEnd.lon - segStart.lon) * (time - segStart.time)) / (segEnd.time - segStart.time));
+                    point.lat = segStart.lat + (((segEnd.lat - segStart.lat) * (time - segStart.time)) / (segEnd.time - segStart.time));
                     point.time = time;
                     return true;
                 }
                 // Time has moved into the following segment, so the cache advances by one to
                 // follow playback.
-                if ((point4.time >= time) && (point3.time < time))
+                if ((nextEnd.time >= time) && (segEnd.time < time))
                 {
-                    point.lon = point3.lon + (((point4.lon - point3.lon) * (time - point3.time)) / (point4.time - point3.time));
-                    point.lat = point3.lat + (((point4.lat - point3.lat) * (time - point3.time)) / (point4.time - point3.time));
+                    point.lon = segEnd.lon + (((nextEnd.lon - segEnd.lon) * (time - segEnd.time)) / (nextEnd.time - segEnd.time));
+                    point.lat = segEnd.lat + (((nextEnd.lat - segEnd.lat) * (time - segEnd.time)) / (nextEnd.time - segEnd.time));
                     point.time = time;
                     this.lastSegIndex++;
                     return true;
@@ -122,31 +122,31 @@ namespace GPSPlayer {
             }
             for (int i = 0; i < this.pointArray.Count; i++)
             {
-                GPSPoint point5 = (GPSPoint) this.pointArray[i];
-                if (point5.time >= time)
+                GPSPoint after = (GPSPoint) this.pointArray[i];
+                if (after.time >= time)
                 {
                     if (i == 0)
                     {
-                        point.lon = point5.lon;
-                        point.lat = point5.lat;
-                        point.time = point5.time;
+                        point.lon = after.lon;
+                        point.lat = after.lat;
+                        point.time = after.time;
                         return true;
                     }
-                    GPSPoint point6 = (GPSPoint) this.pointArray[i - 1];
+                    GPSPoint before = (GPSPoint) this.pointArray[i - 1];
                     // Interpolates by the fraction of elapsed time. With neighbours at times 10
                     // and 20 and latitudes 10 and 20, time 15 gives 10 + 10·5/10 = 15.
-                    point.lon = point6.lon + (((point5.lon - point6.lon) * (time - point6.time)) / (point5.time - point6.time));
-                    point.lat = point6.lat + (((point5.lat - point6.lat) * (time - point6.time)) / (point5.time - point6.time));
+                    point.lon = before.lon + (((after.lon - before.lon) * (time - before.time)) / (after.time - before.time));
+                    point.lat = before.lat + (((after.lat - before.lat) * (time - before.time)) / (after.time - before.time));
                     point.time = time;
                     // i is at least 1 here, so the cached segment always has a start point.
                     this.lastSegIndex = i;
                     return true;
                 }
             }
-            GPSPoint point7 = (GPSPoint) this.pointArray[this.pointArray.Count - 1];
-            point.lon = point7.lon;
-            point.lat = point7.lat;
-            point.time = point7.time;
+            GPSPoint last = (GPSPoint) this.pointArray[this.pointArray.Count - 1];
+            point.lon = last.lon;
+            point.lat = last.lat;
+            point.time = last.time;
             return true;
         }
 
@@ -168,7 +168,7 @@ namespace GPSPlayer {
             p.lat = lat;
             // Starts at double.MaxValue, so any finite distance from the first segment replaces
             // it.
-            double num = 1.7976931348623157E+308;
+            double minDist = double.MaxValue;
             GPSPoint res = new GPSPoint();
             if (this.pointArray.Count == 1)
             {
@@ -176,10 +176,10 @@ namespace GPSPlayer {
             }
             for (int i = 1; i < this.pointArray.Count; i++)
             {
-                double num3 = distancePointLine(p, (GPSPoint) this.pointArray[i - 1], (GPSPoint) this.pointArray[i], res);
-                if (num3 < num)
+                double dist = distancePointLine(p, (GPSPoint) this.pointArray[i - 1], (GPSPoint) this.pointArray[i], res);
+                if (dist < minDist)
                 {
-                    num = num3;
+                    minDist = dist;
                     point.lon = res.lon;
                     point.lat = res.lat;
                     point.time = res.time;
@@ -201,14 +201,14 @@ namespace GPSPlayer {
             {
                 int i;
                 GPSPoint item;
-                GPSPoint point2 = (GPSPoint) this.pointArray[0];
-                this.maxSpeed = point2.speed;
+                GPSPoint first = (GPSPoint) this.pointArray[0];
+                this.maxSpeed = first.speed;
                 this.totalDist = 0.0;
-                this.minSpeed = point2.speed;
+                this.minSpeed = first.speed;
                 for (i = 1; i < this.pointArray.Count; i++)
                 {
                     item = (GPSPoint) this.pointArray[i];
-                    GPSPoint point4 = (GPSPoint) this.pointArray[i - 1];
+                    GPSPoint prev = (GPSPoint) this.pointArray[i - 1];
                     if (this.maxSpeed < item.speed)
                     {
                         this.maxSpeed = item.speed;
@@ -217,7 +217,7 @@ namespace GPSPlayer {
                     {
                         this.minSpeed = item.speed;
                     }
-                    this.totalDist += this.distTransformer.getDistance(item.lon, item.lat, point4.lon, point4.lat);
+                    this.totalDist += this.distTransformer.getDistance(item.lon, item.lat, prev.lon, prev.lat);
                     item.distFromSrc = this.totalDist;
                 }
                 for (i = 0; i < this.pointArray.Count; i++)
@@ -225,12 +225,11 @@ namespace GPSPlayer {
                     item = (GPSPoint) this.pointArray[i];
                     item.distToDes = this.totalDist - item.distFromSrc;
                 }
-                GPSPoint point5 = (GPSPoint) this.pointArray[0];
-                GPSPoint point6 = (GPSPoint) this.pointArray[this.pointArray.Count - 1];
+                GPSPoint last = (GPSPoint) this.pointArray[this.pointArray.Count - 1];
                 // Divides total distance times 3600 by the time between the first and last point.
                 // For example, 5 over times 0 and 1800 gives 5·3600/1800 = 10. Without such a
                 // time span, as with a single point, the average is zero.
-                this.avgSpeed = (point6.time > point5.time) ? (this.totalDist * 3600.0) / (point6.time - point5.time) : 0.0;
+                this.avgSpeed = (last.time > first.time) ? (this.totalDist * 3600.0) / (last.time - first.time) : 0.0;
             }
         }
 
@@ -272,31 +271,31 @@ namespace GPSPlayer {
                 res.time = A.time;
                 return p.distance(A);
             }
-            // num is the projection parameter t = (p−A)·(B−A)/|B−A|². When t ≤ 0 the result clamps
-            // to A, and when t ≥ 1 it clamps to B.
-            double num = (((p.lon - A.lon) * (B.lon - A.lon)) + ((p.lat - A.lat) * (B.lat - A.lat))) / (((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat)));
-            if (num <= 0.0)
+            // t is the projection parameter (p−A)·(B−A)/|B−A|². When t ≤ 0 the result clamps to A,
+            // and when t ≥ 1 it clamps to B.
+            double t = (((p.lon - A.lon) * (B.lon - A.lon)) + ((p.lat - A.lat) * (B.lat - A.lat))) / (((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat)));
+            if (t <= 0.0)
             {
                 res.lon = A.lon;
                 res.lat = A.lat;
                 res.time = A.time;
                 return p.distance(A);
             }
-            if (num >= 1.0)
+            if (t >= 1.0)
             {
                 res.lon = B.lon;
                 res.lat = B.lat;
                 res.time = B.time;
                 return p.distance(B);
             }
-            res.lon = A.lon + (num * (B.lon - A.lon));
-            res.lat = A.lat + (num * (B.lat - A.lat));
-            res.time = A.time + (num * (B.time - A.time));
-            // num2 is the cross product over |B−A|², so |num2|·|B−A| is the perpendicular
-            // distance. For A=(0,0), B=(2,0) and p=(1,1): t=0.5, res=(1,0), num2=−0.5, distance
+            res.lon = A.lon + (t * (B.lon - A.lon));
+            res.lat = A.lat + (t * (B.lat - A.lat));
+            res.time = A.time + (t * (B.time - A.time));
+            // cross is the cross product over |B−A|², so |cross|·|B−A| is the perpendicular
+            // distance. For A=(0,0), B=(2,0) and p=(1,1): t=0.5, res=(1,0), cross=−0.5, distance
             // 0.5·2=1.
-            double num2 = (((A.lat - p.lat) * (B.lon - A.lon)) - ((A.lon - p.lon) * (B.lat - A.lat))) / (((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat)));
-            return (Math.Abs(num2) * Math.Sqrt(((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat))));
+            double cross = (((A.lat - p.lat) * (B.lon - A.lon)) - ((A.lon - p.lon) * (B.lat - A.lat))) / (((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat)));
+            return (Math.Abs(cross) * Math.Sqrt(((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat))));
         }
 
 	/// <summary>
