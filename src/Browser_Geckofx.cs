@@ -22,15 +22,15 @@ namespace GPSPlayer
 
         public override void Navigate(string url)
         {
-            webBrowser.AddMessageEventListener("onJSLoaded", v);
-            webBrowser.AddMessageEventListener("AddLineComplete", w);
+            webBrowser.AddMessageEventListener("onJSLoaded", onJSLoaded);
+            webBrowser.AddMessageEventListener("AddLineComplete", AddLineComplete);
             webBrowser.Navigate(url);
         }
 
         public override void LoadHtml(string htmlDocument)
         {
-            webBrowser.AddMessageEventListener("onJSLoaded", aa);
-            webBrowser.AddMessageEventListener("AddLineComplete", ab);
+            webBrowser.AddMessageEventListener("onJSLoaded", onJSLoaded);
+            webBrowser.AddMessageEventListener("AddLineComplete", AddLineComplete);
             webBrowser.LoadHtml(htmlDocument);
         }
 
@@ -59,14 +59,14 @@ namespace GPSPlayer
 
         public override void ClearPoints()
         {
-            string code = string.Format("ClearPline();", new object[0]);
+            string code = "ClearPline();";
             webBrowser.Navigate(code);
         }
 
         public override void AddPline(List<GPoint> lst)
         {
             //先清除
-            string code = string.Format("ClearPline();", new object[0]);
+            string code = "ClearPline();";
             webBrowser.Navigate(code);
 
             //添加
@@ -76,7 +76,7 @@ namespace GPSPlayer
                 webBrowser.Navigate(code);
             }
             //添加结束
-            code = string.Format("AddPlineEnd();", new object[0]);
+            code = "AddPlineEnd();";
             webBrowser.Navigate(code);
         }
 
@@ -88,24 +88,6 @@ namespace GPSPlayer
         void AddLineComplete(string s)
         {
             AddLineCompleted();
-        }
-        void v(string s)
-        {
-            this.onJSLoaded(s);
-        }
-
-        void w(string s)
-        {
-            this.AddLineComplete(s);
-        }
-        void aa(string s)
-        {
-            this.onJSLoaded(s);
-        }
-
-        void ab(string s)
-        {
-            this.AddLineComplete(s);
         }
     }
 }
