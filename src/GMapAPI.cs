@@ -1,6 +1,7 @@
 /*
- * Controls the map page in a WebBrowser by calling script functions named L.yamrStrClear,
- * L.yamrStrAdd and L.yamrStrFin in the browser's current document.
+ * Controls the map page in a WebBrowser by calling script functions named
+ * MapStrings.strClearRoute, MapStrings.strAddRoute and MapStrings.strFinishRoute in the browser's
+ * current document.
  */
 using System.Collections.Generic;
 using System.Runtime.CompilerServices;
@@ -21,7 +22,7 @@ namespace GPSPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void clearPoints()
         {
-            webBrowser.Document.InvokeScript(L.yamrStrClear);
+            webBrowser.Document.InvokeScript(MapStrings.strClearRoute);
         }
 
         /// <summary>
@@ -31,12 +32,12 @@ namespace GPSPlayer
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void addPline(List<GPoint> lst)
         {
-            webBrowser.Document.InvokeScript(L.yamrStrClear);
+            webBrowser.Document.InvokeScript(MapStrings.strClearRoute);
             foreach (GPoint p in lst)
             {
-                webBrowser.Document.InvokeScript(L.yamrStrAdd, new object[] { p.latitude, p.longitude });
+                webBrowser.Document.InvokeScript(MapStrings.strAddRoute, new object[] { p.latitude, p.longitude });
             }
-            webBrowser.Document.InvokeScript(L.yamrStrFin);
+            webBrowser.Document.InvokeScript(MapStrings.strFinishRoute);
         }
     }
 }

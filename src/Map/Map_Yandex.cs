@@ -1,6 +1,6 @@
 /*
- * Returns the string L.strYandex with every L.strYandexLang replaced by en-EN when the configured
- * language equals L.strEng, or by ru-RU otherwise.
+ * Returns the string MapStrings.strYandex with every MapStrings.strYandexLang replaced by en-EN
+ * when the configured language equals MapStrings.strEng, or by ru-RU otherwise.
  */
 using System;
 using System.Windows.Forms;
@@ -13,9 +13,8 @@ namespace GPSPlayer.Map
         [MethodImpl(MethodImplOptions.NoInlining)]
         public override string GetHtmlDocument()
         {
-            String lang = SettingConfig.instance.Language == L.strEng ? "en-EN" : "ru-RU";
-            String str = L.strYandex;
-            return str.Replace(L.strYandexLang, lang);
+            String lang = SettingConfig.instance.Language == MapStrings.strEng ? "en-EN" : "ru-RU";
+            return MapStrings.strYandex.Replace(MapStrings.strYandexLang, lang);
         }
     }
 }

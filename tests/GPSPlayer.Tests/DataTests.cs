@@ -119,7 +119,7 @@ namespace GPSPlayer.Tests
                     SettingConfig.instance.Language = language;
                     string html = new Map.Map_Yandex().GetHtmlDocument();
                     Assert.Contains(token, html);
-                    Assert.DoesNotContain(L.strYandexLang, html);
+                    Assert.DoesNotContain(MapStrings.strYandexLang, html);
                 });
             }
         }

@@ -5,12 +5,12 @@
  */
 namespace GPSPlayer
 {
-    internal static class L
+    internal static class MapStrings
     {
         internal const string strEng = "en";
-        internal const string yamrStrClear = "ClearPline";
-        internal const string yamrStrAdd = "AddPline";
-        internal const string yamrStrFin = "AddPlineEnd";
+        internal const string strClearRoute = "ClearPline";
+        internal const string strAddRoute = "AddPline";
+        internal const string strFinishRoute = "AddPlineEnd";
         internal const string strYandexLang = "{LANG}";
 
         internal const string strYandex = @"<!DOCTYPE html>
