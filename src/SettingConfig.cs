@@ -34,8 +34,6 @@ namespace GPSPlayer
 
         private SettingConfig()
         {
-            xmlPath = "";
-
             xmlPath = Path.GetFullPath(Application.StartupPath + "/Config.xml");
             if (!File.Exists(xmlPath))
             {
@@ -64,8 +62,7 @@ namespace GPSPlayer
         {
             XmlDocument doc = new XmlDocument();
 
-            XmlDeclaration xmldecl;
-            xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
+            XmlDeclaration xmldecl = doc.CreateXmlDeclaration("1.0", "utf-8", null);
 
             doc.AppendChild(xmldecl);
             XmlElement root = doc.CreateElement("Setting");
