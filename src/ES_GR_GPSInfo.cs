@@ -19,7 +19,7 @@ namespace GPSPlayer
         public char ns;
         public char ew;
         public double lat;
-        public double log;
+        public double lon;
         public double speed;
         public double x;
         public double y;

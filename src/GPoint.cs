@@ -8,10 +8,10 @@ namespace GPSPlayer
         public string latitude;
         public string longitude;
 
-        public GPoint(string lat, string log)
+        public GPoint(string lat, string lon)
         {
             latitude = lat;
-            longitude = log;
+            longitude = lon;
         }
     }
 }

@@ -248,9 +248,9 @@ namespace GPSPlayer
         private short gz;
         public void SetValue(short x, short y, short z)
         {
-            SetValeLabel(this.labelX, 'X', x);
-            SetValeLabel(this.labelY, 'Y', y);
-            SetValeLabel(this.labelZ, 'Z', z);
+            SetValueLabel(this.labelX, 'X', x);
+            SetValueLabel(this.labelY, 'Y', y);
+            SetValueLabel(this.labelZ, 'Z', z);
             SetBall(x, y, z);
 
             gx = x;
@@ -258,7 +258,7 @@ namespace GPSPlayer
             gz = z;
         }
 
-        private void SetValeLabel(Label label, char c, short value)
+        private void SetValueLabel(Label label, char c, short value)
         {
             int size = 1;
             if (value > 0)

@@ -55,7 +55,7 @@ namespace GPSPlayer
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm));
             this.myMenu1 = new GPSPlayer.MyMenu(this.components);
             this.fileToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.exportToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.importToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.settingToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.exitToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.viewToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -161,17 +161,17 @@ namespace GPSPlayer
             // fileToolStripMenuItem
             // 
             this.fileToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.exportToolStripMenuItem,
+            this.importToolStripMenuItem,
             this.settingToolStripMenuItem,
             this.exitToolStripMenuItem});
             this.fileToolStripMenuItem.Name = "fileToolStripMenuItem";
             resources.ApplyResources(this.fileToolStripMenuItem, "fileToolStripMenuItem");
             // 
-            // exportToolStripMenuItem
+            // importToolStripMenuItem
             // 
-            this.exportToolStripMenuItem.Name = "exportToolStripMenuItem";
-            resources.ApplyResources(this.exportToolStripMenuItem, "exportToolStripMenuItem");
-            this.exportToolStripMenuItem.Click += new System.EventHandler(this.exportToolStripMenuItem_Click);
+            this.importToolStripMenuItem.Name = "importToolStripMenuItem";
+            resources.ApplyResources(this.importToolStripMenuItem, "importToolStripMenuItem");
+            this.importToolStripMenuItem.Click += new System.EventHandler(this.importToolStripMenuItem_Click);
             // 
             // settingToolStripMenuItem
             // 
@@ -651,7 +651,7 @@ namespace GPSPlayer
         private System.ComponentModel.IContainer components;
         private GPSPlayer.MyMenu myMenu1;
         private System.Windows.Forms.ToolStripMenuItem fileToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem exportToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem importToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem settingToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem exitToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem viewToolStripMenuItem;
@@ -751,7 +751,7 @@ namespace GPSPlayer
             axWindowsMediaPlayer1.URL = movname;
             axWindowsMediaPlayer1.Ctlcontrols.play();
 
-            ShowButtom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
+            ShowBottom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
                 Properties.Resources.pause_80, Properties.Resources.pause_96, Properties.Resources.pause_128);
             this.timerMap.Start();
 
@@ -759,26 +759,25 @@ namespace GPSPlayer
             track = new GPSTrack();
             mapForm.lineArray = new List<GPoint>();
 
-            ES_GR_GPSInfos gw;
-            gw = new ES_GR_GPSInfos();
             //创建结构体
-            IntPtr H = Marshal.AllocHGlobal(Marshal.SizeOf(gw));
+            ES_GR_GPSInfos infos = new ES_GR_GPSInfos();
             //创建空间
+            IntPtr pInfos = Marshal.AllocHGlobal(Marshal.SizeOf(infos));
             int count = 0;
-            MainForm.ES_GR_GetGPSInfos(movname, H, ref count);
-            gw = (ES_GR_GPSInfos)Marshal.PtrToStructure(H, gw.GetType());
+            MainForm.ES_GR_GetGPSInfos(movname, pInfos, ref count);
             //转换类型
-            Marshal.FreeHGlobal(H);
+            infos = (ES_GR_GPSInfos)Marshal.PtrToStructure(pInfos, typeof(ES_GR_GPSInfos));
+            Marshal.FreeHGlobal(pInfos);
 
             DateTime startDate = new DateTime(0);
 
             for (int i = 0; i < count; i++)
             {
-                ES_GR_GPSInfo gwc = gw.infos[i];
+                ES_GR_GPSInfo info = infos.infos[i];
 
                 try
                 {
-                DateTime date = new DateTime(gwc.year, gwc.month, gwc.day, gwc.hour, gwc.minute, gwc.second);
+                DateTime date = new DateTime(info.year, info.month, info.day, info.hour, info.minute, info.second);
 
                 if (startDate.ToBinary() == 0)
                 {
@@ -786,28 +785,28 @@ namespace GPSPlayer
                     track.setStartTime(date);
                 }
 
-                if (gwc.ns != 'N' && gwc.ns != 'S')
+                if (info.ns != 'N' && info.ns != 'S')
                     continue;
-                if (gwc.ew != 'E' && gwc.ew != 'W')
+                if (info.ew != 'E' && info.ew != 'W')
                     continue;
 
                 double timestamp = date.Subtract(startDate).TotalSeconds;
 
-                if (gwc.ns == 'S')
-                    gwc.lat = -gwc.lat;
-                if (gwc.ew == 'W')
-                    gwc.log = -gwc.log;
+                if (info.ns == 'S')
+                    info.lat = -info.lat;
+                if (info.ew == 'W')
+                    info.lon = -info.lon;
 
                    {
-                    mapForm.lineArray.Add(new GPoint(Convert.ToString(gwc.lat, System.Globalization.CultureInfo.InvariantCulture),
-                        Convert.ToString(gwc.log, System.Globalization.CultureInfo.InvariantCulture)));
+                    mapForm.lineArray.Add(new GPoint(Convert.ToString(info.lat, System.Globalization.CultureInfo.InvariantCulture),
+                        Convert.ToString(info.lon, System.Globalization.CultureInfo.InvariantCulture)));
                     if (mapForm.firstPoint == null)
                     {
-                        mapForm.firstPoint = new GPoint(Convert.ToString(gwc.lat, System.Globalization.CultureInfo.InvariantCulture),
-                            Convert.ToString(gwc.log, System.Globalization.CultureInfo.InvariantCulture));
+                        mapForm.firstPoint = new GPoint(Convert.ToString(info.lat, System.Globalization.CultureInfo.InvariantCulture),
+                            Convert.ToString(info.lon, System.Globalization.CultureInfo.InvariantCulture));
                     }
-                    track.addPoint(gwc.lat, gwc.log, timestamp * 1000,
-                        (short)(gwc.x * 100), (short)(gwc.y * 100), (short)(gwc.z * 100), gwc.speed);
+                    track.addPoint(info.lat, info.lon, timestamp * 1000,
+                        (short)(info.x * 100), (short)(info.y * 100), (short)(info.z * 100), info.speed);
                 }
                 }
                 catch (Exception ex)
@@ -845,7 +844,7 @@ namespace GPSPlayer
             axWindowsMediaPlayer1.URL = movname;
             axWindowsMediaPlayer1.Ctlcontrols.play();
 
-            ShowButtom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
+            ShowBottom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
                 Properties.Resources.pause_80, Properties.Resources.pause_96, Properties.Resources.pause_128);
             this.timerMap.Start();
 
@@ -858,8 +857,8 @@ namespace GPSPlayer
                 StreamReader sr = new StreamReader(mapname, Encoding.ASCII);
                 string result = sr.ReadToEnd();
                 sr.Close();
-                char[] seperator = new char[] { (char)0x03, (char)0x0C };
-                string[] datas = result.Split(seperator);
+                char[] separator = new char[] { (char)0x03, (char)0x0C };
+                string[] datas = result.Split(separator);
                 DateTime startDate = new DateTime(0);
                 for (int i = 0; i < datas.Length - 1; i++)
                 {
@@ -1007,12 +1006,12 @@ namespace GPSPlayer
 
             if (axWindowsMediaPlayer1.playState == WMPPlayState.wmppsPlaying)
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
                     Properties.Resources.pause_80, Properties.Resources.pause_96, Properties.Resources.pause_128);
             }
             else
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
             }
 
@@ -1029,8 +1028,7 @@ namespace GPSPlayer
             //中右GPS数值信息
             double currenttime = axWindowsMediaPlayer1.Ctlcontrols.currentPosition * 1000;
             GPSPoint p = new GPSPoint();
-            bool gotValidPos;
-            gotValidPos = track.getPoint(currenttime, p);
+            bool gotValidPos = track.getPoint(currenttime, p);
             if (!gotValidPos)
                 return;
 
@@ -1257,7 +1255,7 @@ namespace GPSPlayer
             {
                 importVideo(file);
             }
-            movieList.reflesh(ref curSelVideoIndex);
+            movieList.refresh(ref curSelVideoIndex);
         }
 
         private List<string> GetMovFiles(string path)
@@ -1290,7 +1288,7 @@ namespace GPSPlayer
             return files;
         }
 
-        private void exportToolStripMenuItem_Click(object sender, EventArgs e)
+        private void importToolStripMenuItem_Click(object sender, EventArgs e)
         {
             OpenFileDialog openFileDialog1 = new OpenFileDialog();
             openFileDialog1.Filter = Resource1.VideoFiles+"|*.avi;*.mp4;*.wmv;*.ts;*.tp";
@@ -1302,7 +1300,7 @@ namespace GPSPlayer
                     importVideo(filename);
                 }
             }
-            movieList.reflesh(ref curSelVideoIndex);
+            movieList.refresh(ref curSelVideoIndex);
         }
 
         #endregion
@@ -1347,7 +1345,7 @@ namespace GPSPlayer
                 Directory.CreateDirectory(basedir);
             }
             movieList = new MovieLoader(listBoxVideos,basedir);
-            movieList.reflesh(ref curSelVideoIndex);
+            movieList.refresh(ref curSelVideoIndex);
         }
 
 
@@ -1404,45 +1402,45 @@ namespace GPSPlayer
             buttonVolumn.Size = new Size((int)(panelh * 0.6), panelh);
             if (axWindowsMediaPlayer1.settings.mute)
             {
-                ShowButtom12Image(buttonVolumn, Properties.Resources.mute_48, Properties.Resources.mute_64, Properties.Resources.mute_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.mute_48, Properties.Resources.mute_64, Properties.Resources.mute_72,
                     Properties.Resources.mute_80, Properties.Resources.mute_96, Properties.Resources.mute_128);
             }
             else
             {
-                ShowButtom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
                     Properties.Resources.volumn_80, Properties.Resources.volumn_96, Properties.Resources.volumn_128);
             }
 
             buttonSlow.Location = new Point((int)(panelh * 0.6) + 8, 0);
             buttonSlow.Size = new Size((int)(panelh * 0.6), panelh);
-            ShowButtom12Image(buttonSlow, Properties.Resources.slow_48, Properties.Resources.slow_64, Properties.Resources.slow_72,
+            ShowBottom12Image(buttonSlow, Properties.Resources.slow_48, Properties.Resources.slow_64, Properties.Resources.slow_72,
                 Properties.Resources.slow_80, Properties.Resources.slow_96, Properties.Resources.slow_128);
 
             buttonPlay.Location = new Point((int)(panelh * 0.6) * 2 + 16, 0);
             buttonPlay.Size = new Size((int)(panelh * 0.8), panelh);
             if (axWindowsMediaPlayer1.playState == WMPPlayState.wmppsPlaying)
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
                     Properties.Resources.pause_80, Properties.Resources.pause_96, Properties.Resources.pause_128);
             }
             else
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
             }
 
             buttonFast.Location = new Point((int)(panelh * 0.6) * 2 + (int)(panelh * 0.8) + 24, 0);
             buttonFast.Size = new Size((int)(panelh * 0.6), panelh);
-            ShowButtom12Image(buttonFast, Properties.Resources.fast_48, Properties.Resources.fast_64, Properties.Resources.fast_72,
+            ShowBottom12Image(buttonFast, Properties.Resources.fast_48, Properties.Resources.fast_64, Properties.Resources.fast_72,
                 Properties.Resources.fast_80, Properties.Resources.fast_96, Properties.Resources.fast_128);
 
             buttonFull.Location = new Point((int)(panelh * 0.6) * 3 + (int)(panelh * 0.8) + 32, 0);
             buttonFull.Size = new Size((int)(panelh * 0.6), panelh);
-            ShowButtom12Image(buttonFull, Properties.Resources.full_48, Properties.Resources.full_64, Properties.Resources.full_72,
+            ShowBottom12Image(buttonFull, Properties.Resources.full_48, Properties.Resources.full_64, Properties.Resources.full_72,
                 Properties.Resources.full_80, Properties.Resources.full_96, Properties.Resources.full_128);
         }
 
-        private void ShowButtom12Image(PictureBox button, Image img48, Image img64, Image img72, Image img80, Image img96, Image img128)
+        private void ShowBottom12Image(PictureBox button, Image img48, Image img64, Image img72, Image img80, Image img96, Image img128)
         {
             if (button.Width <= 48)
             {
@@ -1482,25 +1480,25 @@ namespace GPSPlayer
             int buttonw = (path13w - 32) / 4;
             buttonCap.Location = new Point(0, (int)(panelh * 0.1));
             buttonCap.Size = new Size(buttonw, buttonw);
-            ShowButtom13Image(buttonCap, Properties.Resources.cap_32, Properties.Resources.cap_48, Properties.Resources.cap_64, Properties.Resources.cap_72);
+            ShowBottom13Image(buttonCap, Properties.Resources.cap_32, Properties.Resources.cap_48, Properties.Resources.cap_64, Properties.Resources.cap_72);
 
 
             buttonPic.Location = new Point(buttonw + 8, (int)(panelh * 0.1));
             buttonPic.Size = new Size(buttonw, buttonw);
-            ShowButtom13Image(buttonPic, Properties.Resources.pic_32, Properties.Resources.pic_48, Properties.Resources.pic_64, Properties.Resources.pic_72);
+            ShowBottom13Image(buttonPic, Properties.Resources.pic_32, Properties.Resources.pic_48, Properties.Resources.pic_64, Properties.Resources.pic_72);
 
 
             buttonSetting.Location = new Point((buttonw + 8) * 2, (int)(panelh * 0.1));
             buttonSetting.Size = new Size(buttonw, buttonw);
-            ShowButtom13Image(buttonSetting, Properties.Resources.setting_32, Properties.Resources.setting_48, Properties.Resources.setting_64, Properties.Resources.setting_72);
+            ShowBottom13Image(buttonSetting, Properties.Resources.setting_32, Properties.Resources.setting_48, Properties.Resources.setting_64, Properties.Resources.setting_72);
 
 
             buttonMap.Location = new Point((buttonw + 8) * 3, (int)(panelh * 0.1));
             buttonMap.Size = new Size(buttonw, buttonw);
-            ShowButtom13Image(buttonMap, Properties.Resources.map_32, Properties.Resources.map_48, Properties.Resources.map_64, Properties.Resources.map_72);
+            ShowBottom13Image(buttonMap, Properties.Resources.map_32, Properties.Resources.map_48, Properties.Resources.map_64, Properties.Resources.map_72);
         }
 
-        private void ShowButtom13Image(PictureBox button, Image img32, Image img48, Image img64, Image img72)
+        private void ShowBottom13Image(PictureBox button, Image img32, Image img48, Image img64, Image img72)
         {
             if (button.Width <= 32)
             {
@@ -1670,12 +1668,12 @@ namespace GPSPlayer
         //视频截图按钮
         private void buttonCap_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonCap, Properties.Resources.cap_sel_32, Properties.Resources.cap_sel_48, Properties.Resources.cap_sel_64, Properties.Resources.cap_sel_72);
+            ShowBottom13Image(buttonCap, Properties.Resources.cap_sel_32, Properties.Resources.cap_sel_48, Properties.Resources.cap_sel_64, Properties.Resources.cap_sel_72);
         }
 
         private void buttonCap_MouseUp(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonCap, Properties.Resources.cap_32, Properties.Resources.cap_48, Properties.Resources.cap_64, Properties.Resources.cap_72);
+            ShowBottom13Image(buttonCap, Properties.Resources.cap_32, Properties.Resources.cap_48, Properties.Resources.cap_64, Properties.Resources.cap_72);
 
             //xml中提取的视频图片路径
             string picpath = SettingConfig.instance.PicPath;
@@ -1743,12 +1741,12 @@ namespace GPSPlayer
         //视频目录按钮
         private void buttonPic_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonPic, Properties.Resources.pic_sel_32, Properties.Resources.pic_sel_48, Properties.Resources.pic_sel_64, Properties.Resources.pic_sel_72);
+            ShowBottom13Image(buttonPic, Properties.Resources.pic_sel_32, Properties.Resources.pic_sel_48, Properties.Resources.pic_sel_64, Properties.Resources.pic_sel_72);
         }
 
         private void buttonPic_MouseUp(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonPic, Properties.Resources.pic_32, Properties.Resources.pic_48, Properties.Resources.pic_64, Properties.Resources.pic_72);
+            ShowBottom13Image(buttonPic, Properties.Resources.pic_32, Properties.Resources.pic_48, Properties.Resources.pic_64, Properties.Resources.pic_72);
             string picpath = SettingConfig.instance.PicPath;
             try
             {
@@ -1768,24 +1766,24 @@ namespace GPSPlayer
         //设置按钮
         private void buttonSetting_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonSetting, Properties.Resources.setting_sel_32, Properties.Resources.setting_sel_48, Properties.Resources.setting_sel_64, Properties.Resources.setting_sel_72);
+            ShowBottom13Image(buttonSetting, Properties.Resources.setting_sel_32, Properties.Resources.setting_sel_48, Properties.Resources.setting_sel_64, Properties.Resources.setting_sel_72);
         }
 
         private void buttonSetting_MouseUp(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonSetting, Properties.Resources.setting_32, Properties.Resources.setting_48, Properties.Resources.setting_64, Properties.Resources.setting_72);
+            ShowBottom13Image(buttonSetting, Properties.Resources.setting_32, Properties.Resources.setting_48, Properties.Resources.setting_64, Properties.Resources.setting_72);
             SettingForm setting = new SettingForm();
             setting.ShowDialog();
         }
 
         private void buttonMap_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonMap, Properties.Resources.map_sel_32, Properties.Resources.map_sel_48, Properties.Resources.map_sel_64, Properties.Resources.map_sel_72);
+            ShowBottom13Image(buttonMap, Properties.Resources.map_sel_32, Properties.Resources.map_sel_48, Properties.Resources.map_sel_64, Properties.Resources.map_sel_72);
         }
 
         private void buttonMap_MouseUp(object sender, MouseEventArgs e)
         {
-            ShowButtom13Image(buttonMap, Properties.Resources.map_32, Properties.Resources.map_48, Properties.Resources.map_64, Properties.Resources.map_72);
+            ShowBottom13Image(buttonMap, Properties.Resources.map_32, Properties.Resources.map_48, Properties.Resources.map_64, Properties.Resources.map_72);
             ShowMap();
         }
 
@@ -1794,12 +1792,12 @@ namespace GPSPlayer
         {
             if (axWindowsMediaPlayer1.settings.mute)
             {
-                ShowButtom12Image(buttonVolumn, Properties.Resources.mute_sel_48, Properties.Resources.mute_sel_64, Properties.Resources.mute_sel_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.mute_sel_48, Properties.Resources.mute_sel_64, Properties.Resources.mute_sel_72,
                 Properties.Resources.mute_sel_80, Properties.Resources.mute_sel_96, Properties.Resources.mute_sel_128);
             }
             else
             {
-                ShowButtom12Image(buttonVolumn, Properties.Resources.volumn_sel_48, Properties.Resources.volumn_sel_64, Properties.Resources.volumn_sel_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.volumn_sel_48, Properties.Resources.volumn_sel_64, Properties.Resources.volumn_sel_72,
                 Properties.Resources.volumn_sel_80, Properties.Resources.volumn_sel_96, Properties.Resources.volumn_sel_128);
             }
         }
@@ -1814,20 +1812,20 @@ namespace GPSPlayer
             WMPPlayState state = axWindowsMediaPlayer1.playState;
             if (state == WMPPlayState.wmppsUndefined)
             {
-                ShowButtom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
                                     Properties.Resources.volumn_80, Properties.Resources.volumn_96, Properties.Resources.volumn_128);
                 return;
             }
             if (axWindowsMediaPlayer1.settings.mute)
             {
                 axWindowsMediaPlayer1.settings.mute = false;
-                ShowButtom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.volumn_48, Properties.Resources.volumn_64, Properties.Resources.volumn_72,
                                         Properties.Resources.volumn_80, Properties.Resources.volumn_96, Properties.Resources.volumn_128);
             }
             else
             {
                 axWindowsMediaPlayer1.settings.mute = true;
-                ShowButtom12Image(buttonVolumn, Properties.Resources.mute_48, Properties.Resources.mute_64, Properties.Resources.mute_72,
+                ShowBottom12Image(buttonVolumn, Properties.Resources.mute_48, Properties.Resources.mute_64, Properties.Resources.mute_72,
                                         Properties.Resources.mute_80, Properties.Resources.mute_96, Properties.Resources.mute_128);
             }
         }
@@ -1836,7 +1834,7 @@ namespace GPSPlayer
         //慢退按钮
         private void buttonSlow_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom12Image(buttonSlow, Properties.Resources.slow_sel_48, Properties.Resources.slow_sel_64, Properties.Resources.slow_sel_72,
+            ShowBottom12Image(buttonSlow, Properties.Resources.slow_sel_48, Properties.Resources.slow_sel_64, Properties.Resources.slow_sel_72,
                 Properties.Resources.slow_sel_80, Properties.Resources.slow_sel_96, Properties.Resources.slow_sel_128);
 
             WMPPlayState state = axWindowsMediaPlayer1.playState;
@@ -1854,7 +1852,7 @@ namespace GPSPlayer
 
         private void DoButtonSlowMouseUp()
         {
-            ShowButtom12Image(buttonSlow, Properties.Resources.slow_48, Properties.Resources.slow_64, Properties.Resources.slow_72,
+            ShowBottom12Image(buttonSlow, Properties.Resources.slow_48, Properties.Resources.slow_64, Properties.Resources.slow_72,
                 Properties.Resources.slow_80, Properties.Resources.slow_96, Properties.Resources.slow_128);
 
             if (axWindowsMediaPlayer1.playState == WMPPlayState.wmppsScanReverse)
@@ -1870,12 +1868,12 @@ namespace GPSPlayer
         {
             if (axWindowsMediaPlayer1.playState == WMPPlayState.wmppsPlaying)
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.pause_sel_48, Properties.Resources.pause_sel_64, Properties.Resources.pause_sel_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.pause_sel_48, Properties.Resources.pause_sel_64, Properties.Resources.pause_sel_72,
                 Properties.Resources.pause_sel_80, Properties.Resources.pause_sel_96, Properties.Resources.pause_sel_128);
             }
             else
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_sel_48, Properties.Resources.play_sel_64, Properties.Resources.play_sel_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_sel_48, Properties.Resources.play_sel_64, Properties.Resources.play_sel_72,
                 Properties.Resources.play_sel_80, Properties.Resources.play_sel_96, Properties.Resources.play_sel_128);
             }
         }
@@ -1890,7 +1888,7 @@ namespace GPSPlayer
             WMPPlayState state = axWindowsMediaPlayer1.playState;
             if (state == WMPPlayState.wmppsUndefined)
             {
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
                 return;
             }
@@ -1898,13 +1896,13 @@ namespace GPSPlayer
             if (state == WMPPlayState.wmppsPlaying)
             {
                 this.axWindowsMediaPlayer1.Ctlcontrols.pause();
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
             }
             else
             {
                 this.axWindowsMediaPlayer1.Ctlcontrols.play();
-                ShowButtom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.pause_48, Properties.Resources.pause_64, Properties.Resources.pause_72,
                     Properties.Resources.pause_80, Properties.Resources.pause_96, Properties.Resources.pause_128);
                 if (state != WMPPlayState.wmppsPaused)
                 {
@@ -1917,7 +1915,7 @@ namespace GPSPlayer
         //快进按钮
         private void buttonFast_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom12Image(buttonFast, Properties.Resources.fast_sel_48, Properties.Resources.fast_sel_64, Properties.Resources.fast_sel_72,
+            ShowBottom12Image(buttonFast, Properties.Resources.fast_sel_48, Properties.Resources.fast_sel_64, Properties.Resources.fast_sel_72,
                 Properties.Resources.fast_sel_80, Properties.Resources.fast_sel_96, Properties.Resources.fast_sel_128);
 
             WMPPlayState state = axWindowsMediaPlayer1.playState;
@@ -1935,7 +1933,7 @@ namespace GPSPlayer
 
         private void DoButtonFastMouseUp()
         {
-            ShowButtom12Image(buttonFast, Properties.Resources.fast_48, Properties.Resources.fast_64, Properties.Resources.fast_72,
+            ShowBottom12Image(buttonFast, Properties.Resources.fast_48, Properties.Resources.fast_64, Properties.Resources.fast_72,
                 Properties.Resources.fast_80, Properties.Resources.fast_96, Properties.Resources.fast_128);
 
             if (axWindowsMediaPlayer1.playState == WMPPlayState.wmppsScanForward)
@@ -1949,13 +1947,13 @@ namespace GPSPlayer
         //全屏按钮
         private void buttonFull_MouseDown(object sender, MouseEventArgs e)
         {
-            ShowButtom12Image(buttonFull, Properties.Resources.full_sel_48, Properties.Resources.full_sel_64, Properties.Resources.full_sel_72,
+            ShowBottom12Image(buttonFull, Properties.Resources.full_sel_48, Properties.Resources.full_sel_64, Properties.Resources.full_sel_72,
                 Properties.Resources.full_sel_80, Properties.Resources.full_sel_96, Properties.Resources.full_sel_128);
         }
 
         private void buttonFull_MouseUp(object sender, MouseEventArgs e)
         {
-            ShowButtom12Image(buttonFull, Properties.Resources.full_48, Properties.Resources.full_64, Properties.Resources.full_72,
+            ShowBottom12Image(buttonFull, Properties.Resources.full_48, Properties.Resources.full_64, Properties.Resources.full_72,
                 Properties.Resources.full_80, Properties.Resources.full_96, Properties.Resources.full_128);
 
             WMPPlayState state = axWindowsMediaPlayer1.playState;
@@ -2004,7 +2002,7 @@ namespace GPSPlayer
                     importVideo(filename);
                 }
             }
-            movieList.reflesh(ref curSelVideoIndex);
+            movieList.refresh(ref curSelVideoIndex);
         }
 
         private void tableLayoutPanelRemove_MouseDown(object sender, MouseEventArgs e)
@@ -2049,13 +2047,13 @@ namespace GPSPlayer
             {
                 MessageBox.Show(ex.Message, Resource1.Hint, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
-            movieList.reflesh(ref curSelVideoIndex);
+            movieList.refresh(ref curSelVideoIndex);
             if (curRemove)
             {
                 axWindowsMediaPlayer1.Ctlcontrols.stop();
                 axWindowsMediaPlayer1.URL = "";
                 track = null;
-                ShowButtom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
+                ShowBottom12Image(buttonPlay, Properties.Resources.play_48, Properties.Resources.play_64, Properties.Resources.play_72,
                                     Properties.Resources.play_80, Properties.Resources.play_96, Properties.Resources.play_128);
                 curSelVideoIndex -= curCount;
                 if (curSelVideoIndex >= movieList.Count)

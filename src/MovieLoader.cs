@@ -1,6 +1,6 @@
 /*
  * The video list: an ArrayList of MovieInfo read from config.xml in the data folder, whose
- * /root/Node elements name each video by their title attribute. reflesh rebuilds the items and
+ * /root/Node elements name each video by their title attribute. refresh rebuilds the items and
  * the list box's items in file order.
  */
 using System;
@@ -26,7 +26,7 @@ namespace GPSPlayer
         /// The index follows the video it pointed at when that video is still listed; when it is
         /// gone the index is left as it is for the caller to adjust.
         /// </summary>
-        public void reflesh(ref int curSelVideoIndex)
+        public void refresh(ref int curSelVideoIndex)
         {
             string curFile = null;
             if (curSelVideoIndex >= 0 && curSelVideoIndex < Count)

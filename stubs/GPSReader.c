@@ -13,7 +13,7 @@ typedef struct {
     char ns;        /* 'N' or 'S' */
     char ew;        /* 'E' or 'W' */
     double lat;     /* degrees, positive; the sign is in ns */
-    double log;     /* degrees, positive; the sign is in ew */
+    double lon;     /* degrees, positive; the sign is in ew */
     double speed;   /* km/h */
     double x, y, z; /* g, stay 0: NMEA has no G-sensor */
 } ES_GR_GPSInfo;    /* 80 bytes */
@@ -166,7 +166,7 @@ static int parse_rmc(char *sentence, ES_GR_GPSInfo *info)
         return 0;
     info->ns = fields[4][0];
 
-    if (!parse_coordinate(fields[5], 3, 180, &info->log))
+    if (!parse_coordinate(fields[5], 3, 180, &info->lon))
         return 0;
     if (strcmp(fields[6], "E") != 0 && strcmp(fields[6], "W") != 0)
         return 0;

@@ -29,7 +29,7 @@ namespace PlayBarEX
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.SizeChanged += new System.EventHandler(this.Test_SizeChanged);
+            this.SizeChanged += new System.EventHandler(this.PlayButton_SizeChanged);
             this.ResumeLayout(false);
         }
 

@@ -73,7 +73,7 @@ namespace PlayBarEX
             this.Invalidate();
         }
 
-        private void Test_SizeChanged(object sender, EventArgs e)
+        private void PlayButton_SizeChanged(object sender, EventArgs e)
         {
             this.Height = this.Width;
         }

@@ -97,9 +97,9 @@ namespace GPSPlayer.Tests
                     MovieLoader movies = new MovieLoader(list, app.Dir);
                     int none = -1;
                     WriteList(app.Dir, before);
-                    movies.reflesh(ref none);
+                    movies.refresh(ref none);
                     WriteList(app.Dir, after);
-                    movies.reflesh(ref selected);
+                    movies.refresh(ref selected);
 
                     Assert.Equal(expected, selected);
                     Assert.Equal(after.Split(' ').Select(name => name + ".mp4"), list.Items.Cast<string>());

@@ -144,7 +144,7 @@ namespace GPSPlayer.Tests
                     Ui.Call(Main, "importVideo", video);
                 }
                 int index = Ui.Get<int>(Main, "curSelVideoIndex");
-                Main.movieList.reflesh(ref index);
+                Main.movieList.refresh(ref index);
                 Ui.Set(Main, "curSelVideoIndex", index);
             });
         }
