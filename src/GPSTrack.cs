@@ -264,17 +264,10 @@ namespace GPSPlayer {
 	[MethodImpl(MethodImplOptions.NoInlining)]
         public static double distancePointLine(GPSPoint p, GPSPoint A, GPSPoint B, GPSPoint res)
         {
-            if (A.equals(B))
-            {
-                res.lon = A.lon;
-                res.lat = A.lat;
-                res.time = A.time;
-                return p.distance(A);
-            }
             // t is the projection parameter (p−A)·(B−A)/|B−A|². When t ≤ 0 the result clamps to A,
-            // and when t ≥ 1 it clamps to B.
+            // and when t ≥ 1 it clamps to B. When A equals B, t is not defined and the result is A.
             double t = (((p.lon - A.lon) * (B.lon - A.lon)) + ((p.lat - A.lat) * (B.lat - A.lat))) / (((B.lon - A.lon) * (B.lon - A.lon)) + ((B.lat - A.lat) * (B.lat - A.lat)));
-            if (t <= 0.0)
+            if (A.equals(B) || t <= 0.0)
             {
                 res.lon = A.lon;
                 res.lat = A.lat;
