@@ -222,8 +222,7 @@ namespace GPSPlayer
             this.labelY.Font = new Font("Consolas", fontSize, FontStyle.Regular);
             this.labelZ.Font = new Font("Consolas", fontSize, FontStyle.Regular);
             foreach (Font oldFont in oldFonts)
-                if (oldFont != this.labelX.Font && oldFont != this.labelY.Font && oldFont != this.labelZ.Font)
-                    oldFont.Dispose();
+                oldFont.Dispose();
             SetValue(this.gx, this.gy, this.gz);
         }
 
